@@ -48,3 +48,8 @@ namespace Hitori
 		#endregion
 	}
 }
+
+namespace Hitori
+{
+	public delegate void GameFinishEventHandler(object sender, GameFinishEventArgs e);
+}

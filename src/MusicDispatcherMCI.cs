@@ -1,6 +1,6 @@
 using System.IO;
 using System.Reflection;
-using Hitori.Utils;
+using static Hitori.Utils;
 
 namespace Hitori
 {

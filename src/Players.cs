@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
-using Hitori.HitoriService;
+using Hitori.HitoriWebServiceProxy;
 using System.Collections.Generic;
 using System.Media;
 using System.Security.Cryptography;

@@ -26,3 +26,8 @@ namespace Hitori
 		}
 	}
 }
+
+namespace Hitori
+{
+	public delegate void RuleStateRefreshedEventHandler(object sender, RuleStateRefreshedEventArgs e);
+}

@@ -9,6 +9,17 @@ namespace Hitori.HitoriWebServiceProxy {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://tempuri.org/")]
+    public interface HitoriWebServiceSoap {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/Submit")]
+        Hitori.HitoriWebServiceProxy.SubmitResponse Submit(Hitori.HitoriWebServiceProxy.SubmitRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/GetResults")]
+        Hitori.HitoriWebServiceProxy.GetResultsResponse GetResults(Hitori.HitoriWebServiceProxy.GetResultsRequest request);
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [MessageContractAttribute(IsWrapped=false)]
     public partial class SubmitResponse {
@@ -141,6 +152,15 @@ namespace Hitori.HitoriWebServiceProxy {
         }
     }
 
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class SubmitResponseBody {
+        
+        public SubmitResponseBody() {
+        }
+    }
+    
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]

@@ -12,5 +12,23 @@ namespace Hitori.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8731/HitoriWebService.asmx")]
+        public string WebServiceAddress {
+            get {
+                return ((string)(this["WebServiceAddress"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8731/pad/hitori_pad.xml")]
+        public string PadUrl {
+            get {
+                return ((string)(this["PadUrl"]));
+            }
+        }
     }
 }
