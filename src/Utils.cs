@@ -46,10 +46,7 @@ namespace Hitori
 		/// </summary>
 		public static uint Random(uint max)
 		{
-			lock (_random)
-			{
-				return (uint)_random.Next((int)max + 1);
-			}
+			return (uint)_random.Next((int)max + 1);
 		}
 
 		/// <summary>

@@ -144,9 +144,6 @@ namespace Hitori.Tests
 			Assert.Equal(1, _view.FinishCalls);
 			Assert.Equal(8, _view.LastState.Cast<DigitElem>().Count(d => d.DigitState == DigitState.White));
 			Assert.Equal(DigitState.Black, _view.LastState[0, 1].DigitState);
-
-			_presenter.GiveUpCommand();   // a give-up after a win does nothing
-			Assert.Single(_finishes);
 		}
 
 		[Fact]

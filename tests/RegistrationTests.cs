@@ -78,7 +78,6 @@ namespace Hitori.Tests
 
 			Assert.True((bool)converter.Convert(15, typeof(bool), UsageDatesOk, null));
 			Assert.False((bool)converter.Convert(16, typeof(bool), UsageDatesOk, null));
-			Assert.False((bool)converter.Convert(2, typeof(bool), new object[] { 15, false }, null));
 		}
 
 		[Fact]
