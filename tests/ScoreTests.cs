@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.ServiceModel;
 using Hitori.Common;
 using HitoriWebServiceSoapClient = Hitori.HitoriWebServiceProxy.HitoriWebServiceSoapClient;
