@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Microsoft.Win32;
 using Xunit;
 
@@ -10,14 +12,34 @@ namespace Hitori.Tests
 		// As TrialWindow hands them to its converters.
 		static readonly object[] UsageDatesOk = { 15, true };
 
+		// What the player's key held when the test began, or null when it was absent.
+		readonly Dictionary<string, KeyValuePair<object, RegistryValueKind>> stored;
+
 		public RegistrationTests()
 		{
+			using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Constants.REGISTRY_KEY))
+			{
+				if (key != null)
+				{
+					stored = key.GetValueNames().ToDictionary(name => name, name => new KeyValuePair<object, RegistryValueKind>(
+						key.GetValue(name, null, RegistryValueOptions.DoNotExpandEnvironmentNames), key.GetValueKind(name)));
+				}
+			}
 			Registry.CurrentUser.DeleteSubKeyTree(Constants.REGISTRY_KEY, false);
 		}
 
 		public void Dispose()
 		{
 			Registry.CurrentUser.DeleteSubKeyTree(Constants.REGISTRY_KEY, false);
+			if (stored == null)
+				return;
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Constants.REGISTRY_KEY))
+			{
+				foreach (var value in stored)
+				{
+					key.SetValue(value.Key, value.Value.Key, value.Value.Value);
+				}
+			}
 		}
 
 		static void Store(string name, object value)
