@@ -13,7 +13,7 @@ namespace Hitori.Tests
 		static readonly object[] UsageDatesOk = { 15, true };
 
 		// What the player's key held when the test began, or null when it was absent.
-		readonly Dictionary<string, KeyValuePair<object, RegistryValueKind>> stored;
+		readonly Dictionary<string, KeyValuePair<object, RegistryValueKind>> _stored;
 
 		public RegistrationTests()
 		{
@@ -21,7 +21,7 @@ namespace Hitori.Tests
 			{
 				if (key != null)
 				{
-					stored = key.GetValueNames().ToDictionary(name => name, name => new KeyValuePair<object, RegistryValueKind>(
+					_stored = key.GetValueNames().ToDictionary(name => name, name => new KeyValuePair<object, RegistryValueKind>(
 						key.GetValue(name, null, RegistryValueOptions.DoNotExpandEnvironmentNames), key.GetValueKind(name)));
 				}
 			}
@@ -31,11 +31,11 @@ namespace Hitori.Tests
 		public void Dispose()
 		{
 			Registry.CurrentUser.DeleteSubKeyTree(Constants.REGISTRY_KEY, false);
-			if (stored == null)
+			if (_stored == null)
 				return;
 			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Constants.REGISTRY_KEY))
 			{
-				foreach (var value in stored)
+				foreach (var value in _stored)
 				{
 					key.SetValue(value.Key, value.Value.Key, value.Value.Value);
 				}
