@@ -31,12 +31,14 @@ namespace Hitori
         {
             string userName = string.Empty;
             RegistryKey key = Registry.CurrentUser;
-            RegistryKey subKey = key.OpenSubKey(Constants.REGISTRY_KEY, RegistryKeyPermissionCheck.ReadWriteSubTree);
-            if (subKey != null)
+            using (RegistryKey subKey = key.OpenSubKey(Constants.REGISTRY_KEY, RegistryKeyPermissionCheck.ReadWriteSubTree))
             {
-                // A value of another type gives null here and is treated like a missing name, so
-                // the window shows "Unregistered".
-                userName = subKey.GetValue("UserName") as string;
+                if (subKey != null)
+                {
+                    // A value of another type gives null here and is treated like a missing name, so
+                    // the window shows "Unregistered".
+                    userName = subKey.GetValue("UserName") as string;
+                }
             }
 
             bool named = !string.IsNullOrEmpty(userName);
@@ -89,15 +91,17 @@ namespace Hitori
             try
             {
                 Version rv = null;
-                XmlReader reader = XmlReader.Create(Constants.PAD_URL);
-                while (reader.Read())
+                using (XmlReader reader = XmlReader.Create(Constants.PAD_URL))
                 {
-                    if (string.Equals(reader.LocalName, "Program_Version", StringComparison.OrdinalIgnoreCase))
+                    while (reader.Read())
                     {
-                        string ver = reader.ReadString();
-                        ver += ".0.0";
-                        rv = new Version(ver);
-                        break;
+                        if (string.Equals(reader.LocalName, "Program_Version", StringComparison.OrdinalIgnoreCase))
+                        {
+                            string ver = reader.ReadString();
+                            ver += ".0.0";
+                            rv = new Version(ver);
+                            break;
+                        }
                     }
                 }
 

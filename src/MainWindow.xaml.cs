@@ -268,8 +268,8 @@ namespace Hitori
 
 		private double opacity = 1.0d;
 		private object syncRoot = new object();
-		private bool isEnded;
-		private bool isStarted;
+		private volatile bool isEnded;
+		private volatile bool isStarted;
 
 		/// <summary>
 		/// Fades the main window from its current opacity in steps of 0.01 every 10 ms; from 1.0
@@ -320,7 +320,7 @@ namespace Hitori
 			lock (syncRoot)
 			{
 				isEnded = true;
-				while (!isStarted) ;
+				SpinWait.SpinUntil(() => isStarted);
 				Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
 				{
 					Opacity = opacity;

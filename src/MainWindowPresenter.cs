@@ -302,6 +302,8 @@ namespace Hitori
 				try
 				{
 					StreamResourceInfo sri = App.GetResourceStream(new Uri(@"/Sounds/victory.wav", UriKind.RelativeOrAbsolute));
+					// Play has read the previous sound's stream into memory, so it is closed here.
+					_sp.Stream?.Dispose();
 					_sp.Stream = sri.Stream;
 					_sp.Play();
 				}
@@ -325,6 +327,8 @@ namespace Hitori
 				try
 				{
 					StreamResourceInfo sri = App.GetResourceStream(new Uri(@"/Sounds/defeat.wav", UriKind.RelativeOrAbsolute));
+					// Play has read the previous sound's stream into memory, so it is closed here.
+					_sp.Stream?.Dispose();
 					_sp.Stream = sri.Stream;
 					_sp.Play();
 				}

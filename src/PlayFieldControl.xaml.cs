@@ -146,8 +146,12 @@ namespace Hitori
                     {
                         StreamResourceInfo streamResourceInfo = Application.GetResourceStream(new
                         Uri("/Sounds/buttonUp.wav", UriKind.RelativeOrAbsolute));
-                        SoundPlayer sp = new SoundPlayer(streamResourceInfo.Stream);
-                        sp.Play();
+                        // Play reads the whole stream before it returns, so both are released here.
+                        using (streamResourceInfo.Stream)
+                        using (SoundPlayer sp = new SoundPlayer(streamResourceInfo.Stream))
+                        {
+                            sp.Play();
+                        }
                     }
                     catch { }
                 }

@@ -9,6 +9,11 @@ namespace Hitori
         public delegate TransferingResultData[] D(int period, int level);
 
         private ResultsWindow _form;
+        /// <summary>
+        /// The newest request's delegate. An older request that ends after it leaves the list and
+        /// the waiting state to it.
+        /// </summary>
+        private volatile object _lastRequest;
         public ResultsWindow Form
         {
             get
@@ -27,9 +32,11 @@ namespace Hitori
             // GetResults runs on a thread-pool thread through the delegate's BeginInvoke. The
             // delegate is passed as state so the callback can call EndInvoke.
             D loadInvoker = new D(LoadAsync);
+            _lastRequest = loadInvoker;
+            // Shown before the request starts, so a quick answer cannot hide it first.
+            _form.SetWaitingState(true);
             // LoadAsyncCallback is the AsyncCallback for the BeginInvoke method  
             loadInvoker.BeginInvoke(period, level, new AsyncCallback(LoadAsyncCallback), loadInvoker);
-            _form.SetWaitingState(true);
         }
 
         private TransferingResultData[] LoadAsync(int period, int level)
@@ -41,21 +48,22 @@ namespace Hitori
         /// <summary>
         /// Runs on the pool thread. EndInvoke rethrows any exception from GetResults, and the catch
         /// turns it into a message box. The waiting state is cleared first, so it also ends when
-        /// the call fails.
+        /// the call fails. Only the newest request touches the window.
         /// </summary>
         private void LoadAsyncCallback(IAsyncResult ar)
         {
+            bool isLast = ar.AsyncState == _lastRequest;
             try
             {
-                _form.SetWaitingState(false);
+                if (isLast) _form.SetWaitingState(false);
                 // get the delegate  
                 D loadInvoker = (D)ar.AsyncState;
                 TransferingResultData[] res = loadInvoker.EndInvoke(ar);
-                _form.SetData(res);
+                if (isLast) _form.SetData(res);
             }
             catch
             {
-                MessageBox.Show(Constants.GET_RESULTS_ERROR_TEXT, Constants.WINDOW_HEADER, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                if (isLast) MessageBox.Show(Constants.GET_RESULTS_ERROR_TEXT, Constants.WINDOW_HEADER, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
         #endregion

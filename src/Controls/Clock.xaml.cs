@@ -68,10 +68,18 @@ namespace Hitori.Controls
 		/// </summary>
 		private void _timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
 		{
-			// Update the internal time
-			_displayTime = DateTime.Now.Subtract(_startTime);
-			// Show the display
-			DisplayTime(_displayTime);
+			lock (_timerLock)
+			{
+				// A tick that waited while Stop ran leaves the final time as Stop set it.
+				if (!_timer.Enabled)
+				{
+					return;
+				}
+				// Update the internal time
+				_displayTime = DateTime.Now.Subtract(_startTime);
+				// Show the display
+				DisplayTime(_displayTime);
+			}
 		}
 
 		public void Stop()
@@ -87,7 +95,11 @@ namespace Hitori.Controls
 			// Just stop the timer, don't touch
 			// anything else because the display
 			// should be showing the final run time
-			_timer.Stop();
+			// Under the tick's lock, so a tick still running ends before the final time is set.
+			lock (_timerLock)
+			{
+				_timer.Stop();
+			}
 
 			// Uses the given finish moment rather than now, so the final time does not include any
 			// delay before Stop was called.

@@ -319,6 +319,12 @@ namespace Hitori.Controls
                         click(this, e);
                     }
                 }
+                else
+                {
+                    // A release on the button already selected only ends the press.
+                    _isMouseDown = false;
+                    ChangeState();
+                }
             }
         }
         #endregion
