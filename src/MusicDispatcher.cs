@@ -64,11 +64,9 @@ namespace Hitori
         {
             // Moves a random entry to the front 50 times to reorder the list; with a single track
             // the order is unchanged.
-            // One generator for all steps: new ones made in the same tick share a seed.
-            Random random = new Random();
             for (int i = 0; i < 50; i++)
             {
-                int j = random.Next(trackList.Count);
+                int j = (int)Utils.Random((uint)(trackList.Count - 1));
                 Uri u = trackList[j];
                 trackList.RemoveAt(j);
                 trackList.Insert(0, u);
