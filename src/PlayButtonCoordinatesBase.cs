@@ -46,10 +46,7 @@ namespace Hitori
         //Simple
         private string _simpleBase = "2, 2, 72, 72";
         private string _simpleOver = "78, 2, 72, 72";
-        /// <summary>
-        /// This field backs SimpleClick.
-        /// </summary>
-        private string _simplelick = "154, 2, 72, 72";
+        private string _simpleClick = "154, 2, 72, 72";
         private string _simpleBaseErr = "230, 2, 72, 72";
         private string _simpleOverErr = "306, 2, 72, 72";
         private string _simpleClickErr = "382, 2, 72, 72";
@@ -63,7 +60,7 @@ namespace Hitori
         }
         public override string SimpleClick
         {
-         get { return _simplelick; }
+         get { return _simpleClick; }
         }
         public override string SimpleBaseErr
         {
