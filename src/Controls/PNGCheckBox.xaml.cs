@@ -20,11 +20,11 @@ namespace Hitori.Controls
         bool _isMouseOver = false;
         bool _isMouseDown = false;
         System.Windows.Media.ImageSource _baseImgSrc;
-        System.Windows.Media.ImageSource _OverImgSrc;
-        System.Windows.Media.ImageSource _ClickImgSrc;
-        System.Windows.Media.ImageSource _OverImgBaseCheck;
-        System.Windows.Media.ImageSource _OverImgOverCheck;
-        System.Windows.Media.ImageSource _OverImgClickCheck;
+        System.Windows.Media.ImageSource _overImgSrc;
+        System.Windows.Media.ImageSource _clickImgSrc;
+        System.Windows.Media.ImageSource _checkedBaseImgSrc;
+        System.Windows.Media.ImageSource _checkedOverImgSrc;
+        System.Windows.Media.ImageSource _checkedClickImgSrc;
         string _sourceImg;
         string _basePosition;
         string _overPosition;
@@ -45,8 +45,8 @@ namespace Hitori.Controls
             {
                 _sourceImg = value;
                 _baseImgSrc = Utils.GetImage(_basePosition, _sourceImg);
-                _OverImgSrc = Utils.GetImage(_overPosition, _sourceImg);
-                _ClickImgSrc = Utils.GetImage(_clickPosition, _sourceImg);
+                _overImgSrc = Utils.GetImage(_overPosition, _sourceImg);
+                _clickImgSrc = Utils.GetImage(_clickPosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -68,7 +68,7 @@ namespace Hitori.Controls
             set
             {
                 _overPosition = value;
-                _OverImgSrc = Utils.GetImage(_overPosition, _sourceImg);
+                _overImgSrc = Utils.GetImage(_overPosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -79,7 +79,7 @@ namespace Hitori.Controls
             set
             {
                 _clickPosition = value;
-                _ClickImgSrc = Utils.GetImage(_clickPosition, _sourceImg);
+                _clickImgSrc = Utils.GetImage(_clickPosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -90,7 +90,7 @@ namespace Hitori.Controls
             set
             {
                 _checkedBasePosition = value;
-                _OverImgBaseCheck = Utils.GetImage(_checkedBasePosition, _sourceImg);
+                _checkedBaseImgSrc = Utils.GetImage(_checkedBasePosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -101,7 +101,7 @@ namespace Hitori.Controls
             set
             {
                 _checkedOverPosition = value;
-                _OverImgOverCheck = Utils.GetImage(_checkedOverPosition, _sourceImg);
+                _checkedOverImgSrc = Utils.GetImage(_checkedOverPosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -112,7 +112,7 @@ namespace Hitori.Controls
             set
             {
                 _checkedClickPosition = value;
-                _OverImgClickCheck = Utils.GetImage(_checkedClickPosition, _sourceImg);
+                _checkedClickImgSrc = Utils.GetImage(_checkedClickPosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -192,29 +192,29 @@ namespace Hitori.Controls
             //base state
             if (!_isMouseOver && (!_isMouseDown))
             {
-                if (_baseImgSrc != null && _OverImgBaseCheck != null)
+                if (_baseImgSrc != null && _checkedBaseImgSrc != null)
                 {
-                    image.Source = _isChecked == true ? _OverImgBaseCheck : _baseImgSrc;
-                    image.Width = _OverImgBaseCheck.Width;
-                    image.Height = _OverImgBaseCheck.Height;
+                    image.Source = _isChecked == true ? _checkedBaseImgSrc : _baseImgSrc;
+                    image.Width = _checkedBaseImgSrc.Width;
+                    image.Height = _checkedBaseImgSrc.Height;
                 }
             }
             else if (_isMouseDown)
             {
-                if (_ClickImgSrc != null && _OverImgClickCheck != null)
+                if (_clickImgSrc != null && _checkedClickImgSrc != null)
                 {
-                    image.Source = _isChecked == true ? _OverImgClickCheck : _ClickImgSrc;
-                    image.Width = _OverImgClickCheck.Width;
-                    image.Height = _OverImgClickCheck.Height;
+                    image.Source = _isChecked == true ? _checkedClickImgSrc : _clickImgSrc;
+                    image.Width = _checkedClickImgSrc.Width;
+                    image.Height = _checkedClickImgSrc.Height;
                 }
             }
             else //hover state
             {
-                if (_OverImgSrc != null && _OverImgOverCheck != null)
+                if (_overImgSrc != null && _checkedOverImgSrc != null)
                 {
-                    image.Source = _isChecked == true ? _OverImgOverCheck : _OverImgSrc;
-                    image.Width = _OverImgOverCheck.Width;
-                    image.Height = _OverImgOverCheck.Height;
+                    image.Source = _isChecked == true ? _checkedOverImgSrc : _overImgSrc;
+                    image.Width = _checkedOverImgSrc.Width;
+                    image.Height = _checkedOverImgSrc.Height;
                 }
             }
         }
