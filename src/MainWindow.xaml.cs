@@ -17,10 +17,10 @@ namespace Hitori
 
 		public MainWindowPresenter Presenter { get; set; }
 
-		private const int VICTORY_WINDOW_WIDHT = 204,
+		private const int VICTORY_WINDOW_WIDTH = 204,
 						  VICTORY_WINDOW_HEIGHT = 148,
-						  PLAY_FIELD_WIDHT_S = 660,
-						  PLAY_FIELD_WIDHT_L = 717;
+						  PLAY_FIELD_WIDTH_S = 660,
+						  PLAY_FIELD_WIDTH_L = 717;
 
         /// <summary>
         /// Static, so the resource load and registration check below run only while it is false.
@@ -269,7 +269,7 @@ namespace Hitori
 		private double opacity = 1.0d;
 		private object syncRoot = new object();
 		private volatile bool isEnded;
-		private volatile bool isStarted;
+		private volatile bool isFadeFinished;
 
 		/// <summary>
 		/// Fades the main window from its current opacity in steps of 0.01 every 10 ms; from 1.0
@@ -306,7 +306,7 @@ namespace Hitori
 					}
 
 					// Signals victoryWindow_Closed that the fade worker has finished.
-					isStarted = true;
+					isFadeFinished = true;
 				});
 			}
 		}
@@ -320,7 +320,7 @@ namespace Hitori
 			lock (syncRoot)
 			{
 				isEnded = true;
-				SpinWait.SpinUntil(() => isStarted);
+				SpinWait.SpinUntil(() => isFadeFinished);
 				Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
 				{
 					Opacity = opacity;
