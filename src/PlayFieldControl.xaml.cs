@@ -22,7 +22,7 @@ namespace Hitori
         Size mButtonSize;
         Size mStatePictureSize;
         int mInterval;
-        bool mInitDistributeFinished;
+        bool mIndicatorsShown;
 
         public PlayFieldControl()
         {
@@ -85,7 +85,7 @@ namespace Hitori
             // starts at Y = 40·i and the grid is 200 wide.
             Point leftTop = new Point(0, 0);
             
-            double farLeft = 0;
+            double farRight = 0;
 
             for(int i = 0; i < mRowsCount; i++)
             {                
@@ -111,11 +111,11 @@ namespace Hitori
                 }
                 leftTop.Y += mButtonSize.Height;
                 // The grid's width is taken from the row just finished. With zero rows it stays 0.
-                farLeft = leftTop.X;
+                farRight = leftTop.X;
                 leftTop.X = 0;
             }
 
-            double newWidth = farLeft;
+            double newWidth = farRight;
             double newHeight = leftTop.Y;
 
             // This reserves one interval plus one indicator on the right and at the bottom for the
@@ -136,9 +136,9 @@ namespace Hitori
         /// </summary>
         void  PlayFieldControl_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            GameConfig ConfigSection = GameConfigHelper.GetConfigSection();
-            if (ConfigSection != null)
-                if (ConfigSection.EnableSounds)
+            GameConfig configSection = GameConfigHelper.GetConfigSection();
+            if (configSection != null)
+                if (configSection.EnableSounds)
                 {
                     // Any failure loading or playing the sound is swallowed, so a missing resource
                     // or audio fault never blocks the click.
@@ -204,11 +204,9 @@ namespace Hitori
 
         void SetButtonsEnabled(bool value)
         {
-            PNGButton btn;
             // foreach over a two-dimensional array visits every cell.
-            foreach(PNGButton elem in mButtons)
+            foreach(PNGButton btn in mButtons)
             {
-                btn = elem;
                 btn.IsEnabled = value;
             }
         }              
@@ -316,9 +314,7 @@ namespace Hitori
             if (fieldArray == null)
                 return;
             
-            PlayButtonCoordinatesBase playButtonsCoordinates = null;
-            
-            playButtonsCoordinates = new PlayButtonCoordinates5x5();
+            PlayButtonCoordinatesBase playButtonsCoordinates = new PlayButtonCoordinates5x5();
             
             for(int i = 0; i < mRowsCount; i++)
             {
@@ -390,7 +386,7 @@ namespace Hitori
             }
 
             //перерисовка индикаторов
-            if (mInitDistributeFinished != mShowHints)
+            if (mIndicatorsShown != mShowHints)
             {
                 //поменялось отображение индикаторов
                 //подправить видимость
@@ -403,7 +399,7 @@ namespace Hitori
                     mColStates[i].Visibility = mShowHints ? Visibility.Visible : Visibility.Collapsed;
                 }
 
-                mInitDistributeFinished = mShowHints;
+                mIndicatorsShown = mShowHints;
             }
 
             if(mShowHints)
@@ -415,7 +411,7 @@ namespace Hitori
                     // cells in it share a digit. Rule-conforming shaded cells are skipped on both
                     // sides of the comparison. For example, the row 1 2 1 is in error until one of
                     // the 1s is shaded.
-                    bool have = false;
+                    bool hasError = false;
                     DigitElem rowElem;
 
                             
@@ -428,11 +424,11 @@ namespace Hitori
                             if (rowElem.ConformRules)
                                 continue;
 
-                            have = true;
+                            hasError = true;
                             break;
                         }
                         // Every unshaded cell is compared with every other cell in the line. This
-                        // inner break only leaves the k loop, so the outer loop checks have again.
+                        // inner break only leaves the k loop, so the outer loop checks hasError again.
                         for(int k = 0; k < mColsCount; k++)
                         {                                           
                             DigitElem targetElem = mButtons[i, k].Tag as DigitElem;
@@ -442,7 +438,7 @@ namespace Hitori
                                 if (targetElem.ConformRules)
                                     continue;
 
-                                have = true;
+                                hasError = true;
                                 break;
                             }
 
@@ -450,16 +446,16 @@ namespace Hitori
                             if(j != k)
                                 if(rowElem.Digit == targetElem.Digit)
                                 {
-                                    have = true;
+                                    hasError = true;
                                     break;
                                 }                                                     
                         }
 
-                        if (have)
+                        if (hasError)
                             break;
                     }
 
-                    Uri uri = have ? new Uri("/Images/Indicators/imgLineError_5x5.png", UriKind.Relative ) :
+                    Uri uri = hasError ? new Uri("/Images/Indicators/imgLineError_5x5.png", UriKind.Relative ) :
                         new Uri("/Images/Indicators/imgLineOK_5x5.png", UriKind.Relative);
                     
                     mRowStates[i].Source = new BitmapImage(uri);
@@ -469,7 +465,7 @@ namespace Hitori
                 for(int j = 0; j < mColsCount; j++)
                 {
                     // Columns use the same rule as rows, with the roles of i and j swapped.
-                    bool have = false;
+                    bool hasError = false;
 
                     DigitElem colElem;
 
@@ -482,7 +478,7 @@ namespace Hitori
                             if (colElem.ConformRules)
                                 continue;
 
-                            have = true;
+                            hasError = true;
                             break;
                         }
 
@@ -496,24 +492,24 @@ namespace Hitori
                                 if (targetElem.ConformRules)
                                     continue;
 
-                                have = true;
+                                hasError = true;
                                 break;
                             }
 
                             if (i != k)
                                 if (colElem.Digit == targetElem.Digit)
                                 {
-                                    have = true;
+                                    hasError = true;
                                     break;
                                 }                                        
                         }
 
-                        if (have)
+                        if (hasError)
                             break;
                     }
 
 
-                    Uri uri = have ? new Uri("/Images/Indicators/imgLineError_5x5.png", UriKind.Relative ) :
+                    Uri uri = hasError ? new Uri("/Images/Indicators/imgLineError_5x5.png", UriKind.Relative ) :
                         new Uri("/Images/Indicators/imgLineOK_5x5.png", UriKind.Relative);
                     
                     mColStates[j].Source = new BitmapImage(uri);
@@ -523,7 +519,7 @@ namespace Hitori
 
         public void HandleFinishGame()
         {
-            //playfield is umuseable
+            //playfield is unusable
             SetButtonsEnabled(false);            
         }        
     }
