@@ -63,33 +63,33 @@ namespace Hitori
 			{
 				GetArrayItemPosition(itemVal, out posI, out posJ);
 
-				if (BlackTypeInsertNeeded(posI, posJ))
+				if (BlackTypeInsertAllowed(posI, posJ))
 				{
           _digitsArray[posI, posJ].DigitState = DigitState.Black;
 				}
 			}
 
-			int[] processRandowNumArray;
+			int[] randomDigits;
 
 			for (int i = 0; i < RowsCount; i++)
 			{
 				// Length max(RowsCount, ColsCount) gives enough distinct digits for the longer
 				// side.
-				processRandowNumArray = GenerateRandomArray(RowsCount > ColsCount ? RowsCount : ColsCount);
+				randomDigits = GenerateRandomArray(RowsCount > ColsCount ? RowsCount : ColsCount);
 
 				// Three fallback values past the range are tried last, e.g. 6, 7, 8 when n = 5; if
 				// all clash, Digit stays 0.
-				var processRandowNumArray1 = new int[processRandowNumArray.Length + 3];
-				processRandowNumArray.CopyTo(processRandowNumArray1, 0);
-				processRandowNumArray1[processRandowNumArray1.Length - 3] = processRandowNumArray1.Length - 2;
-				processRandowNumArray1[processRandowNumArray1.Length - 2] = processRandowNumArray1.Length - 1;
-				processRandowNumArray1[processRandowNumArray1.Length - 1] = processRandowNumArray1.Length;
+				var candidateDigits = new int[randomDigits.Length + 3];
+				randomDigits.CopyTo(candidateDigits, 0);
+				candidateDigits[candidateDigits.Length - 3] = candidateDigits.Length - 2;
+				candidateDigits[candidateDigits.Length - 2] = candidateDigits.Length - 1;
+				candidateDigits[candidateDigits.Length - 1] = candidateDigits.Length;
 
         for (int j = 0; j < ColsCount; j++)
 				{
 					if (_digitsArray[i, j].DigitState == DigitState.Simple)
 					{
-						foreach (var randomNumItem in processRandowNumArray1)
+						foreach (var randomNumItem in candidateDigits)
 						{
 							_digitsArray[i, j].Digit = (byte)randomNumItem;
 
@@ -209,7 +209,7 @@ namespace Hitori
 		/// Works on a copy so a rejected trial leaves _digitsArray untouched; Clone leaves Marked
 		/// false.
 		/// </summary>
-		private bool BlackTypeInsertNeeded(int posI, int posJ)
+		private bool BlackTypeInsertAllowed(int posI, int posJ)
 		{
 			var localArray = new DigitElem[RowsCount, ColsCount];
 
@@ -221,13 +221,13 @@ namespace Hitori
 				}
 			}
 
-			bool leftNeighbor = posI == 0 || localArray[posI - 1, posJ].DigitState == DigitState.Simple;
-			bool rightNeighbor = posI == RowsCount - 1 || localArray[posI + 1, posJ].DigitState == DigitState.Simple;
-			bool upperNeighbor = posJ == 0 || localArray[posI, posJ - 1].DigitState == DigitState.Simple;
-			bool lowerNeighbor = posJ == ColsCount - 1 || localArray[posI, posJ + 1].DigitState == DigitState.Simple;
+			bool upperNeighbor = posI == 0 || localArray[posI - 1, posJ].DigitState == DigitState.Simple;
+			bool lowerNeighbor = posI == RowsCount - 1 || localArray[posI + 1, posJ].DigitState == DigitState.Simple;
+			bool leftNeighbor = posJ == 0 || localArray[posI, posJ - 1].DigitState == DigitState.Simple;
+			bool rightNeighbor = posJ == ColsCount - 1 || localArray[posI, posJ + 1].DigitState == DigitState.Simple;
 
 			// Refused next to a shaded cell; grid edges count as free.
-			if (!upperNeighbor || !lowerNeighbor || !leftNeighbor || !rightNeighbor)
+			if (!leftNeighbor || !rightNeighbor || !upperNeighbor || !lowerNeighbor)
 			{
 				return false;
 			}
@@ -259,7 +259,7 @@ namespace Hitori
 			}
 
 			// A Simple cell the fill cannot reach means this shading splits the grid.
-			ProcessArray(localArray, i1, j1);
+			FloodFill(localArray, i1, j1);
 
 			for (int i = 0; i < RowsCount; i++)
 			{
@@ -279,29 +279,29 @@ namespace Hitori
 		/// Recursive 4-way flood fill that turns reached cells White and Marked; shaded cells block
 		/// it. It mutates the array, so callers pass copies.
 		/// </summary>
-		private void ProcessArray(DigitElem[,] array, int i, int j)
+		private void FloodFill(DigitElem[,] array, int i, int j)
 		{
 			array[i, j].DigitState = DigitState.White;
 			array[i, j].Marked = true;
 
 			if (i - 1 >= 0 && array[i - 1, j].DigitState != DigitState.Black && !array[i - 1, j].Marked)
 			{
-				ProcessArray(array, i - 1, j);
+				FloodFill(array, i - 1, j);
 			}
 
 			if (i + 1 < RowsCount && array[i + 1, j].DigitState != DigitState.Black && !array[i + 1, j].Marked)
 			{
-				ProcessArray(array, i + 1, j);
+				FloodFill(array, i + 1, j);
 			}
 
 			if (j - 1 >= 0 && array[i, j - 1].DigitState != DigitState.Black && !array[i, j - 1].Marked)
 			{
-				ProcessArray(array, i, j - 1);
+				FloodFill(array, i, j - 1);
 			}
 
 			if (j + 1 < ColsCount && array[i, j + 1].DigitState != DigitState.Black && !array[i, j + 1].Marked)
 			{
-				ProcessArray(array, i, j + 1);
+				FloodFill(array, i, j + 1);
 			}
 		}
 
@@ -415,12 +415,12 @@ namespace Hitori
 				{
 					if (_digitsArray[y, x].DigitState == DigitState.Black)
 					{
-						bool leftNeighbor = y == 0 || !(_digitsArray[y - 1, x].DigitState == DigitState.Black);
-						bool rightNeighbor = y == RowsCount - 1 || !(_digitsArray[y + 1, x].DigitState == DigitState.Black);
-						bool upperNeighbor = x == 0 || !(_digitsArray[y, x - 1].DigitState == DigitState.Black);
-						bool lowerNeighbor = x == ColsCount - 1 || !(_digitsArray[y, x + 1].DigitState == DigitState.Black);
+						bool upperNeighbor = y == 0 || !(_digitsArray[y - 1, x].DigitState == DigitState.Black);
+						bool lowerNeighbor = y == RowsCount - 1 || !(_digitsArray[y + 1, x].DigitState == DigitState.Black);
+						bool leftNeighbor = x == 0 || !(_digitsArray[y, x - 1].DigitState == DigitState.Black);
+						bool rightNeighbor = x == ColsCount - 1 || !(_digitsArray[y, x + 1].DigitState == DigitState.Black);
 
-						if (!upperNeighbor || !lowerNeighbor || !leftNeighbor || !rightNeighbor)
+						if (!leftNeighbor || !rightNeighbor || !upperNeighbor || !lowerNeighbor)
 						{
 							_digitsArray[y, x].ConformRules = false;
 							result = 2;
@@ -472,7 +472,7 @@ namespace Hitori
 
 			if (i1 > -1 && j1 > -1)
 			{
-				ProcessArray(localArray, i1, j1);
+				FloodFill(localArray, i1, j1);
 
 				for (int i = 0; i < RowsCount; i++)
 				{
