@@ -11,7 +11,7 @@ namespace Hitori
     public class MusicDispatcher
     {
 		// ---------- Private members region begin
-		static private MusicDispatcher __instance;
+		static private MusicDispatcher _instance;
 
         private int curTrack = 0;
         private bool bPlay;
@@ -26,11 +26,11 @@ namespace Hitori
 		{
 			get
 			{
-				if (__instance == null)
+				if (_instance == null)
 				{
-					__instance = new MusicDispatcher();
+					_instance = new MusicDispatcher();
 				}
-				return __instance;
+				return _instance;
 			}
 		}
 

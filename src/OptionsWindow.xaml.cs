@@ -26,7 +26,7 @@ namespace Hitori
 
         private Label _currentLabel;
         private int _currentState;                                                               // 0 - stop, 1 - inc, 2 - dec
-        private int _currentSecondsCount;                                                        // ticks counter
+        private int _currentTicksCount;                                                          // ticks counter
         private int _currentValue;
 
         #endregion
@@ -210,12 +210,12 @@ namespace Hitori
         private void _sizeTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             //edge condition
-            if (_currentSecondsCount == 0)
+            if (_currentTicksCount == 0)
             {
                 _currentValue = ChangeLabelValueThreadSafe();
             }
 
-            if (++_currentSecondsCount > 6)
+            if (++_currentTicksCount > 6)
             {
                 // Stops itself once the size reaches 5 or 14, so holding past a bound ends the
                 // repeat.
@@ -259,7 +259,7 @@ namespace Hitori
             }
 
             // Zero makes the next tick apply the first step at once.
-            _currentSecondsCount = 0;
+            _currentTicksCount = 0;
             _sizeTimer.Start();
 
             return;

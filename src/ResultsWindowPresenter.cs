@@ -6,7 +6,7 @@ namespace Hitori
 {
     public class ResultsWindowPresenter
     {
-        public delegate TransferingResultData[] D(int period, int level);
+        public delegate TransferingResultData[] LoadResultsDelegate(int period, int level);
 
         private ResultsWindow _form;
         /// <summary>
@@ -31,7 +31,7 @@ namespace Hitori
         {
             // GetResults runs on a thread-pool thread through the delegate's BeginInvoke. The
             // delegate is passed as state so the callback can call EndInvoke.
-            D loadInvoker = new D(LoadAsync);
+            LoadResultsDelegate loadInvoker = new LoadResultsDelegate(LoadAsync);
             _lastRequest = loadInvoker;
             // Shown before the request starts, so a quick answer cannot hide it first.
             _form.SetWaitingState(true);
@@ -57,7 +57,7 @@ namespace Hitori
             {
                 if (isLast) _form.SetWaitingState(false);
                 // get the delegate  
-                D loadInvoker = (D)ar.AsyncState;
+                LoadResultsDelegate loadInvoker = (LoadResultsDelegate)ar.AsyncState;
                 TransferingResultData[] res = loadInvoker.EndInvoke(ar);
                 if (isLast) _form.SetData(res);
             }

@@ -202,12 +202,12 @@ namespace Hitori.Controls
         }
         #endregion
 
-        #region Defenition of events (to)
+        #region Definition of events (to)
         public event MouseButtonEventHandler Click;
         public event EventHandler Selected;
         #endregion
 
-        #region Defenition of events (from)
+        #region Definition of events (from)
 
         private void image_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
