@@ -19,10 +19,7 @@ namespace Hitori
             this.CommandBindings.Add(new CommandBinding(OKCommand, OKCommandExecute, (o, e) => { e.CanExecute = true; }));
             this.Loaded += AboutWindow_Loaded;
 
-            // Round-trips the executing assembly's four-part version through a string so it can be
-            // compared with the version published online.
-            string sver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            _version = new Version(sver);
+            _version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
         }
 
         private Version _version;

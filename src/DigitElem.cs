@@ -49,13 +49,11 @@ namespace Hitori
 
 		public bool Equals(DigitElem other)
 		{
-			bool eq = Digit == other.Digit 
+			return Digit == other.Digit 
             && DigitState == other.DigitState
             && ConformRules == other.ConformRules 
             && PosI == other.PosI 
             && PosJ == other.PosJ;
-
-			return eq;
 		} 
 		#endregion
 	}

@@ -41,8 +41,7 @@ namespace Hitori
 
         private TransferingResultData[] LoadAsync(int period, int level)
         {
-            TransferingResultData[] data = HitoriWebServiceSoapClient.Instance.GetResults(period, level);
-            return data;
+            return HitoriWebServiceSoapClient.Instance.GetResults(period, level);
         }
 
         /// <summary>

@@ -92,9 +92,6 @@ namespace Hitori.Controls
 
 		public void Stop(DateTime finishDate)
 		{
-			// Just stop the timer, don't touch
-			// anything else because the display
-			// should be showing the final run time
 			// Under the tick's lock, so a tick still running ends before the final time is set.
 			lock (_timerLock)
 			{
