@@ -20,8 +20,8 @@ namespace Hitori.Controls
         bool _isMouseDown = false;
         MouseButton _pressedButton;
         ImageSource _baseImgSrc;
-        ImageSource _OverImgSrc;
-        ImageSource _ClickImgSrc;
+        ImageSource _overImgSrc;
+        ImageSource _clickImgSrc;
         string _sourceImg;
         string _basePosition;
         string _overPosition;
@@ -34,8 +34,8 @@ namespace Hitori.Controls
             {
                 _sourceImg = value;
                 _baseImgSrc = Utils.GetImage(_basePosition, _sourceImg);
-                _OverImgSrc = Utils.GetImage(_overPosition, _sourceImg);
-                _ClickImgSrc = Utils.GetImage(_clickPosition, _sourceImg);
+                _overImgSrc = Utils.GetImage(_overPosition, _sourceImg);
+                _clickImgSrc = Utils.GetImage(_clickPosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -57,7 +57,7 @@ namespace Hitori.Controls
             set
             {
                 _overPosition = value;
-                _OverImgSrc = Utils.GetImage(_overPosition, _sourceImg);
+                _overImgSrc = Utils.GetImage(_overPosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -68,7 +68,7 @@ namespace Hitori.Controls
             set
             {
                 _clickPosition = value;
-                _ClickImgSrc = Utils.GetImage(_clickPosition, _sourceImg);
+                _clickImgSrc = Utils.GetImage(_clickPosition, _sourceImg);
                 ChangeState();
             }
         }
@@ -161,7 +161,7 @@ namespace Hitori.Controls
         /// </summary>
         private void ChangeState()
         {
-            ImageSource source = _isMouseDown ? _ClickImgSrc : (_isMouseOver ? _OverImgSrc : _baseImgSrc);
+            ImageSource source = _isMouseDown ? _clickImgSrc : (_isMouseOver ? _overImgSrc : _baseImgSrc);
             if (source == null)
             {
                 return;
